@@ -10,7 +10,7 @@ public partial class GoToWorkManager : MonoBehaviour {
 	public void MakeAngelObstacle()//천사장애물만들기
 	{
 		//Destroy되면 리스트에서 빼준다
-		for(int a=al_AngelObstacleList.Count-1;a>0;a--)
+		for(int a=al_AngelObstacleList.Count-1;a>=0;a--)
 		{
 			GameObject go_Obstacle = (GameObject)al_AngelObstacleList[a];
 			if(go_Obstacle != null)

@@ -1,8 +1,5 @@
 using Newtonsoft.Json;
 using UnityEngine;
-using static RankingSystemController;
-using static RuleTheWorldControl;
-using static RuleTheWorldHelper;
 using Newtonsoft.Json.Linq;
 
 /// <summary>
@@ -14,4 +11,10 @@ public class JSONHelper : MonoBehaviour
     public static string OK = "OK";
     public static string EMPTY_LIST = "EMPTY LIST";
     public static string NOT_EXISTS = "NOT EXISTS";
+    public static string TERM_CHECK = "TERM CHECK";
+    public static string SIGN_UP = "SIGN UP";
+    public static string SIGN_OUT = "SIGN OUT";
+    public static string DUPLICATED = "DUPLICATED";
+    public static string FAIL = "FAIL";
+    public static string OVERTIME_TOKEN = "OVERTIME TOKEN";
 }

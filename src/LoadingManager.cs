@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
-using UnityEngine.Advertisements;
 using Newtonsoft.Json.Linq;
 using Firebase.Messaging;
 using System.Linq;
@@ -424,7 +422,7 @@ public class LoadingManager : MonoBehaviour
 
     public void OnHttpRequest(string st_Url, UnityWebRequest unityWebRequest)
     {
-        if (st_Url == "Login_v2")
+        if (st_Url == "Login_v2" || st_Url == "Signup")
         {
             JObject jObj = JObject.Parse(unityWebRequest.downloadHandler.text);
             if (jObj["Header"]["Code"].ToString() == WWWHelper.OK)

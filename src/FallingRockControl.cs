@@ -1,0 +1,5 @@
+/// <summary>
+/// A falling rock in a lane of the GoToWork stage.
+/// </summary>
+public class FallingRockControl : LineControl {
+}
