@@ -31,7 +31,7 @@ public static class Program
         Scenes.Register();
         SceneManager.LoadScene("Loading");
         Host.RunFrame();
-        Console.WriteLine("started: scene Loading");
+        Console.WriteLine("started: scene " + SceneManager.GetActiveScene().name);
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
