@@ -193,7 +193,8 @@ namespace UnityEngine
 
         public static Type FindType(string name) => AppDomain.CurrentDomain.GetAssemblies()
             .Where(a => a == typeof(Host).Assembly || a.GetReferencedAssemblies().Any(r => r.Name == typeof(Host).Assembly.GetName().Name))
-            .SelectMany(a => a.GetTypes()).First(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
+            .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t))
+            ?? throw new ArgumentException("no component type " + name);
 
         /// <summary>Runs Start once for each behaviour that has not started.</summary>
         public static void StartNew()
