@@ -5,13 +5,11 @@ using UnityEngine;
 /// </summary>
 public class AngelControl : LineControl {
 	public int it_Fever = 10;
-	public Params.AngelSort angelSort;
 	private OnFever onFever;
 	private OnCombo onCombo;
 	private GameObject go_LineIndicator;
 
 	public void setData(Params.AngelSort angelSort, float fl_XPos, int it_Line, OnFever onFever, OnCombo onCombo) {
-		this.angelSort = angelSort;
 		this.onFever = onFever;
 		this.onCombo = onCombo;
 		setPosition (fl_XPos, 0f, it_Line);

@@ -4,12 +4,10 @@
 /// </summary>
 public class ColleagueControl : LineControl {
 	public int it_SkillIdx;
-	public Params.UserSort userSort;
 	private int it_EffectState = -1;
 	private OnSkillEffect onSkillEffect;
 
 	public void setData(Params.UserSort userSort, float fl_XPos, int it_Line, OnSkillEffect onSkillEffect) {
-		this.userSort = userSort;
 		this.onSkillEffect = onSkillEffect;
 		setPosition (fl_XPos, 0f, it_Line);
 	}

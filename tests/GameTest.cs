@@ -52,6 +52,14 @@ public abstract class GameTest : IDisposable
         Host.RunFrame();
     }
 
+    /// <summary>A start of a player the server knows, with the agreement remembered on the phone.</summary>
+    protected void StartReturning(JObject user)
+    {
+        Users(user);
+        PlayerPrefs.SetInt("it_UserAgree", 1);
+        StartGame((string)user["st_UserPlayerId"]);
+    }
+
     protected static T Tap<T>(Action<T> tap) where T : Component
     {
         var component = Host.Find<T>();

@@ -67,9 +67,7 @@ public class LoadingTests : GameTest
         user["it_AttendanceMonth"] = 12;
         user["st_AttendanceSort"] = "0,1";
         user["st_AttendanceCount"] = "5,1";
-        Users(user);
-        PlayerPrefs.SetInt("it_UserAgree", 1);
-        StartGame("P1");
+        StartReturning(user);
         Assert.Equal("Main", Scene);
         Assert.Equal(7, SaveData.Instance().getUserDevilkingData().it_UserDevilkingRank);
         Assert.Equal((3, 12, "0,1", "5,1"), (SceneTransport.getInt("it_UserAttendanceIdx"), SceneTransport.getInt("it_AttendanceMonth"),
@@ -81,9 +79,7 @@ public class LoadingTests : GameTest
     {
         var user = Returning("P1", "마왕", 7);
         user["it_TermAgree"] = 0;
-        Users(user);
-        PlayerPrefs.SetInt("it_UserAgree", 1);
-        StartGame("P1");
+        StartReturning(user);
         Assert.True(Loading.go_TermChange.activeSelf);
         Tap<LoadingManager>(l => l.OnClickTerms());
         Tap<LoadingManager>(l => l.OnClickInfo());
@@ -111,9 +107,7 @@ public class LoadingTests : GameTest
     {
         var user = Returning("P1", "마왕", 7);
         user["it_TermAgree"] = 0;
-        Users(user);
-        PlayerPrefs.SetInt("it_UserAgree", 1);
-        StartGame("P1");
+        StartReturning(user);
         Tap<LoadingManager>(l => l.OnClickSignOut());
         Assert.True(Loading.go_SignOut.activeSelf && !Loading.go_TermChange.activeSelf);
         Tap<LoadingManager>(l => l.OnClickSignOutClose());

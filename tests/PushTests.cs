@@ -10,9 +10,7 @@ public class PushTests : GameTest
     {
         var user = Returning("P1", "마왕", 7);
         user["al_CooperationList"] = JArray.FromObject(new[] { new { st_UserDevilkingName = "용사" }, new { st_UserDevilkingName = "마녀" } });
-        Users(user);
-        PlayerPrefs.SetInt("it_UserAgree", 1);
-        StartGame("P1");
+        StartReturning(user);
     }
 
     static void Push(Dictionary<string, string> data)

@@ -76,10 +76,7 @@ public class GameServer : IDisposable
                         code = (int)user["it_TermAgree"] == 1 ? JSONHelper.OK : JSONHelper.TERM_CHECK;
                     }
                     if (code != JSONHelper.DUPLICATED && code != JSONHelper.SIGN_OUT)
-                    {
-                        user["st_UserFCMToken"] = form["st_UserFCMToken"];
                         data["st_UserToken"] = NewToken(user);
-                    }
                     break;
                 case "DuplicateCheck":
                     code = nameTaken ? JSONHelper.DUPLICATED : JSONHelper.OK;

@@ -35,7 +35,7 @@ public static class Program
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {
-            if (line.Trim() == "" || line.StartsWith("#"))
+            if (line.Trim() == "")
                 continue;
             try
             {

@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Host.Destroy((GameObject)obj);
 
-        public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).kept = true;
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
 
         public static Object Instantiate(Object original) => Instantiate(original, null);
 
@@ -66,8 +66,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool inScene, kept, active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool inScene)
@@ -98,19 +96,14 @@ namespace UnityEngine
             var component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
             components.Add(component);
-            if (!Host.wiring.Contains(type))
+            foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                Host.wiring.Push(type);
-                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-                {
-                    var fieldType = field.FieldType;
-                    if (field.GetValue(component) != null || !(fieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(fieldType)) || Host.wiring.Contains(fieldType))
-                        continue;
-                    var child = new GameObject(field.Name, inScene);
-                    child.transform.SetParent(transform);
-                    field.SetValue(component, fieldType == typeof(GameObject) ? child : fieldType == typeof(Transform) ? child.transform : child.AddComponent(fieldType));
-                }
-                Host.wiring.Pop();
+                var fieldType = field.FieldType;
+                if (field.GetValue(component) != null || !(fieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(fieldType)))
+                    continue;
+                var child = new GameObject(field.Name, inScene);
+                child.transform.SetParent(transform);
+                field.SetValue(component, fieldType == typeof(GameObject) ? child : fieldType == typeof(Transform) ? child.transform : child.AddComponent(fieldType));
             }
             if (inScene)
                 Host.Call(component, "Awake");
@@ -176,7 +169,6 @@ namespace UnityEngine
     public static class Host
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly Stack<Type> wiring = new Stack<Type>();
         internal static string activeScene = "";
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), Action<Component>> methods = new Dictionary<(Type, string), Action<Component>>();

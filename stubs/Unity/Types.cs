@@ -114,7 +114,6 @@ namespace UnityEngine
 
         public static string FilePath
         {
-            get => filePath;
             set
             {
                 filePath = value;
