@@ -530,7 +530,7 @@ public partial class GoToWorkManager : MonoBehaviour {
 				else if(gameSort == Params.GameSort.Normal || gameSort == Params.GameSort.Boss)
 					fl_NextMonholeXPos += UnityEngine.Random.Range(70f,200f);
 
-				go_Manhole.GetComponent<ManholeControl>().setData(fl_NextMonholeXPos-(it_CurrentStage*stageData.it_MapCount*20f),UnityEngine.Random.Range(0,3));
+				go_Manhole.GetComponent<ManholeControl>().setData(fl_NextMonholeXPos-(gameSort==Params.GameSort.Boss?0:(it_CurrentStage*stageData.it_MapCount*20f)),UnityEngine.Random.Range(0,3));
 			}
 		}
 		else

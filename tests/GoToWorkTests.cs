@@ -90,9 +90,14 @@ public class GoToWorkTests : GameTest
         Stage(1).gameSort = Params.GameSort.Versus;
         Run(1300);
         Assert.Equal(new[] { 130f, 260f, 390f }, Manholes());
-        Stage(1);
-        Run(1300);
-        Assert.All(Manholes().Prepend(0f).Zip(Manholes()), gap => Assert.InRange(gap.Second - gap.First, 70f, 200f));
+        foreach (var boss in new[] { false, true })
+        {
+            Stage(1);
+            if (boss)
+                (stage.gameSort, stage.en_StageList, stage.it_CurrentStage) = (Params.GameSort.Boss, new[] { Params.Stage.Normal, Params.Stage.Normal }, 1);
+            Run(1300);
+            Assert.All(Manholes().Prepend(0f).Zip(Manholes()), gap => Assert.InRange(gap.Second - gap.First, 70f, 200f));
+        }
 
         Stage(1).weatherSort = Params.WeatherSort.Rain;
         Run(500);
