@@ -498,7 +498,7 @@ public partial class GoToWorkManager : MonoBehaviour {
 			// Outside boss mode positions are compared in whole-run coordinates, adding the length
 			// of the stages already passed, so the offset is subtracted again when the manhole is
 			// placed.
-			if(userControl.getXPos()+(gameSort==Params.GameSort.Boss?0:(it_CurrentStage*stageData.it_MapCount*20f))+10 > fl_NextMonholeXPos)
+			if(userControl.getXPos()+(gameSort==Params.GameSort.Boss?0:(it_CurrentStage*stageData.it_MapCount*20f))+10 > fl_NextManholeXPos)
 			{
 				GameObject go_Manhole = Instantiate(oj_Manhole,tf_Items) as GameObject;
 				// In rain, except on boss stage 1, one manhole in three is electric and the rest
@@ -509,28 +509,28 @@ public partial class GoToWorkManager : MonoBehaviour {
 					//만랩캐릭터 이전에 사람이 있으면 해당캐릭터와 의상의 폭 + 최소간격만큼 생성 시작
 					if(pc_Before != null)
 					{
-						float fl_NowMonhole = fl_NextMonholeXPos;
+						float fl_NowManhole = fl_NextManholeXPos;
 						float fl_PeopleXPos = pc_Before.transform.localPosition.x;
 						// The next spot is recomputed from successive people positions until it
 						// lies at least 10 units past the current one, so it falls in a gap
 						// between people.
-						while(fl_NextMonholeXPos - fl_NowMonhole < 10f)
+						while(fl_NextManholeXPos - fl_NowManhole < 10f)
 						{
-							fl_NextMonholeXPos = (fl_PeopleXPos - userControl.transform.localPosition.x - stageData.fl_PeopleGap/2f)
+							fl_NextManholeXPos = (fl_PeopleXPos - userControl.transform.localPosition.x - stageData.fl_PeopleGap/2f)
 							*userControl.getMaxSpeed() / (2.2f + userControl.getMaxSpeed()) + userControl.getXPos();//계산
 							fl_PeopleXPos+=stageData.fl_PeopleGap;
 						}
 					}
 					else
-						fl_NextMonholeXPos += 10f;//사람이 없으면 최소간격만큼 생성
+						fl_NextManholeXPos += 10f;//사람이 없으면 최소간격만큼 생성
 					//만랩캐릭터 이전에 사람이 있으면 해당캐릭터와 의상의 폭 + 최소간격만큼 생성 끝
 				}
 				else if(gameSort == Params.GameSort.Versus)
-					fl_NextMonholeXPos += 130f;
+					fl_NextManholeXPos += 130f;
 				else if(gameSort == Params.GameSort.Normal || gameSort == Params.GameSort.Boss)
-					fl_NextMonholeXPos += UnityEngine.Random.Range(70f,200f);
+					fl_NextManholeXPos += UnityEngine.Random.Range(70f,200f);
 
-				go_Manhole.GetComponent<ManholeControl>().setData(fl_NextMonholeXPos-(gameSort==Params.GameSort.Boss?0:(it_CurrentStage*stageData.it_MapCount*20f)),UnityEngine.Random.Range(0,3));
+				go_Manhole.GetComponent<ManholeControl>().setData(fl_NextManholeXPos-(gameSort==Params.GameSort.Boss?0:(it_CurrentStage*stageData.it_MapCount*20f)),UnityEngine.Random.Range(0,3));
 			}
 		}
 		else

@@ -41,7 +41,7 @@ public partial class GoToWorkManager : MonoBehaviour {
 	private float fl_AngelMakeXPos = -1f;
 	private float fl_SkillPos = -1f;
 	private bool bl_AngelSkillUse = false;
-	private float fl_NextMonholeXPos = 0f;
+	private float fl_NextManholeXPos = 0f;
 	private float fl_NextBonusManholeXPos = 0f;
 	private float fl_NextMoneyXPos = 0f;
 	private int it_BonusManholeIndex = 0;
