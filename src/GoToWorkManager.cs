@@ -191,10 +191,10 @@ public partial class GoToWorkManager : MonoBehaviour {
 							{
 								case 0:
 									fl_AngelObstaclePos += userControl.getMaxSpeed()*0.5f;
-									for(int it_EmplyLine=0;it_EmplyLine<3;it_EmplyLine++)
+									for(int it_EmptyLine=0;it_EmptyLine<3;it_EmptyLine++)
 									{
 										GameObject go_Angel = Instantiate(oj_Angel,tf_Characters) as GameObject;
-										go_Angel.GetComponent<AngelControl>().setData(Params.AngelSort.Angel1,fl_AngelObstaclePos,it_EmplyLine,
+										go_Angel.GetComponent<AngelControl>().setData(Params.AngelSort.Angel1,fl_AngelObstaclePos,it_EmptyLine,
 											delegate(int it_AddFever) {
 												AddFever(it_AddFever);
 											},
@@ -217,10 +217,10 @@ public partial class GoToWorkManager : MonoBehaviour {
 										al_AngelObstacleList.Add(go_Obstacle);
 									}
 									fl_AngelObstaclePos += userControl.getMaxSpeed()*8f*10f/60f*0.5f;
-									for(int it_EmplyLine=0;it_EmplyLine<3;it_EmplyLine++)
+									for(int it_EmptyLine=0;it_EmptyLine<3;it_EmptyLine++)
 									{
 										GameObject go_Angel = Instantiate(oj_Angel,tf_Characters) as GameObject;
-										go_Angel.GetComponent<AngelControl>().setData(Params.AngelSort.Angel1,fl_AngelObstaclePos,it_EmplyLine,
+										go_Angel.GetComponent<AngelControl>().setData(Params.AngelSort.Angel1,fl_AngelObstaclePos,it_EmptyLine,
 											delegate(int it_AddFever) {
 												AddFever(it_AddFever);
 											},
@@ -273,10 +273,10 @@ public partial class GoToWorkManager : MonoBehaviour {
 									break;
 								case 4:
 									fl_AngelObstaclePos += userControl.getMaxSpeed()*0.5f;
-									for(int it_EmplyLine=0;it_EmplyLine<3;it_EmplyLine++)
+									for(int it_EmptyLine=0;it_EmptyLine<3;it_EmptyLine++)
 									{
 										GameObject go_Angel = Instantiate(oj_Angel,tf_Characters) as GameObject;
-										go_Angel.GetComponent<AngelControl>().setData(Params.AngelSort.Angel1,fl_AngelObstaclePos,it_EmplyLine,
+										go_Angel.GetComponent<AngelControl>().setData(Params.AngelSort.Angel1,fl_AngelObstaclePos,it_EmptyLine,
 											delegate(int it_AddFever) {
 												AddFever(it_AddFever);
 											},
