@@ -565,27 +565,27 @@ public partial class GoToWorkManager : MonoBehaviour {
 		{
 			GameObject go_Money = Instantiate(oj_Money,tf_BonusItems) as GameObject;
 			int it_Line = 0;
-			float v2_Speed = 0f;
+			float fl_Height = 0f;
 			// Before any bonus manhole exists, coins go in random lanes.
 			if(al_BonusMoneyList.Count == 0)
 			{
 				it_Line = UnityEngine.Random.Range(0,3);
-				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,v2_Speed,it_Line);
+				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,fl_Height,it_Line);
 			}
 			else if(fl_NextMoneyXPos < (it_BonusManholeIndex+1)*fl_Gap + 0.3f*fl_Gap && fl_NextMoneyXPos > (it_BonusManholeIndex+1)*fl_Gap - 0.7f*fl_Gap)//돈이 곡선상으로 이동해서 이전보너스맨홀내부로 들어갈때
 			{
 				//프레임마다 진행도를 구한뒤 진행도마다 높이를 구함
 				float fl_Advance = (fl_NextMoneyXPos-((it_BonusManholeIndex+1)*fl_Gap - 0.7f*fl_Gap))/(userControl.getMaxSpeed()*2.5f*1.5f);
-				v2_Speed = Params.v2_ManholeSpeed.y*fl_Advance + -10f*fl_Advance*fl_Advance;
-				if(v2_Speed <= 0f)
-					v2_Speed = 0f;
+				fl_Height = Params.v2_ManholeSpeed.y*fl_Advance + -10f*fl_Advance*fl_Advance;
+				if(fl_Height <= 0f)
+					fl_Height = 0f;
 				it_Line = (int)al_BonusMoneyList[it_BonusManholeIndex];
-				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,v2_Speed,it_Line);
+				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,fl_Height,it_Line);
 				// A second ground coin in a random lane is added beside each arc coin.
 				go_Money = Instantiate(oj_Money,tf_BonusItems) as GameObject;
-				v2_Speed = 0f;
+				fl_Height = 0f;
 				it_Line = UnityEngine.Random.Range(0,3);
-				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,v2_Speed,it_Line);
+				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,fl_Height,it_Line);
 			}
 			else if(fl_NextMoneyXPos > (it_BonusManholeIndex+1)*fl_Gap + 0.3f*fl_Gap)//다음 보너스맨홀 돈이 나오는 곡선처리
 			{
@@ -593,12 +593,12 @@ public partial class GoToWorkManager : MonoBehaviour {
 				// assumes MakeManhole has already recorded that manhole.
 				it_BonusManholeIndex++;
 				it_Line = (int)al_BonusMoneyList[it_BonusManholeIndex];
-				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,v2_Speed,it_Line);
+				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,fl_Height,it_Line);
 			}
 			else//그외 돈
 			{
 				it_Line = (int)al_BonusMoneyList[it_BonusManholeIndex];
-				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,v2_Speed,it_Line);
+				go_Money.GetComponent<MoneyControl>().setData(0,fl_NextMoneyXPos,fl_Height,it_Line);
 			}
 			fl_NextMoneyXPos += 3f;
 		}
