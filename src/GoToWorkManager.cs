@@ -175,9 +175,9 @@ public partial class GoToWorkManager : MonoBehaviour {
 							go_Pigeon.GetComponent<PigeonControl>().setData(fl_AngelObstaclePos,it_Line);
 							al_AngelObstacleList.Add(go_Pigeon);
 
-							float fl_Gap1 = userControl.getMaxSpeed()*7.5f;
+							float fl_PigeonGap = userControl.getMaxSpeed()*7.5f;
 							fl_AngelMakeXPos = fl_AngelObstaclePos;
-							fl_AngelObstaclePos += fl_Gap1;
+							fl_AngelObstaclePos += fl_PigeonGap;
 							break;
 						case Params.AngelObstacleSort.Skill:
 							// Remembering the zone position keeps the roll from offering another
